@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Input;
+using ConsolePlugin.Properties;
+
+namespace ConsolePlugin
+{
+    public class HelpCommand : ICommand
+    {
+        public void Execute(object parameter)
+        {
+            try
+            {
+                // Each call builds a new usage report named for this assembly's version, so the
+                // help request below is logged against it.
+                UsageReport.CreateInstance("File Sanitizer", Assembly.GetExecutingAssembly().GetName().Version.ToString());
+                // The report is disposed only when the application exits. Every call adds another
+                // exit handler.
+                Application.Current.Exit += new ExitEventHandler(Current_Exit);
+                UsageReport.GetInstance().AddNavigationPath(UsageReport.NavigationPath.HelpRequested);
+
+                // The help file is resolved next to this plugin's assembly, not the working
+                // directory, so it opens whatever the host's current folder is.
+                string HelpFilePath = Path.GetDirectoryName(Assembly.GetAssembly(typeof(HelpCommand)).Location.ToString());
+                HelpFilePath += @"\Help\" + Resources.HelpFile;
+
+                // The shell opens the file with its registered viewer. Any failure here or above
+                // is swallowed, so nothing opens and no error is shown.
+                Process.Start(HelpFilePath);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Releases the usage report created in Execute when the host application shuts down.
+        /// </summary>
+        private void Current_Exit(object sender, ExitEventArgs e)
+        {
+            UsageReport.DisposeInstance();
+        }
+
+        /// <summary>
+        /// Help is always available, so the command never raises CanExecuteChanged.
+        /// </summary>
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public event EventHandler CanExecuteChanged { add { } remove { } }
+    }
+}
