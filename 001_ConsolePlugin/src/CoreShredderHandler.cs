@@ -6,7 +6,6 @@ using System.Windows;
 
 using System.Windows.Interop;
 
-using dphelper;
 
 namespace ConsolePlugin
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Controls;
-using hp.reporting;
 
 namespace ConsolePlugin
 {
