@@ -23,7 +23,7 @@ namespace SecuritySetupPlugin
         /// </summary>
         public PluginPage(IPluginModel pluginModel) {
             InitializeComponent();
-            DataContext = new PluginPageViewModel(pluginModel);
+            DataContext = new PluginPageViewModel(pluginModel) { AuthenticateBox = AuthenticatePasswordPasswordBox };
         }
 
         #region IPage interface
@@ -37,7 +37,7 @@ namespace SecuritySetupPlugin
         /// not provide its own WPF page. Otherwise, every property except Header
         /// and Commands should be completely ignored.
         /// </summary>
-        public Page Page { get { return null; } }
+        public Page Page { get { return this; } }
 
         /// <summary>
         /// Gets the commands interface, if any.
@@ -47,7 +47,9 @@ namespace SecuritySetupPlugin
         #region Page
 
         void ThisPage_Loaded(object sender, RoutedEventArgs e) {
-
+            var viewModel = DataContext as PluginPageViewModel; if(viewModel != null) {
+                viewModel.LoadCommand.Execute(null);
+            }
         }     
         
         // Event handler of the AuthenticationBox control change.
