@@ -109,14 +109,14 @@ namespace Shredder.Tests
         public void ConfigurationSettingsReadTheProductRootKey()
         {
             RegistryKey key = Registry.LocalMachine.CreateSubKey(SettingsConstants.ConfigurationKey);
-            key.SetValue(SettingsConstants.InstallLocation, @"C:\Program Files\Sanitizer");
+            key.SetValue(SettingsConstants.InstallLocation, @"C:\Program Files\Shredder");
             key.SetValue(SettingsConstants.External, "E:");
             key.SetValue(SettingsConstants.Magnetic, "C:|D:");
             key.SetValue(SettingsConstants.SSD, "F:");
             key.Close();
 
             ConfigurationSettings settings = new ConfigurationSettings();
-            Assert.Equal(@"C:\Program Files\Sanitizer", settings.InstallLocation);
+            Assert.Equal(@"C:\Program Files\Shredder", settings.InstallLocation);
             Assert.Equal("E:", settings.ExternalDrives);
             Assert.Equal("C:|D:", settings.MagneticDrives);
             Assert.Equal("F:", settings.SSDDrives);
@@ -147,14 +147,14 @@ namespace Shredder.Tests
             Assert.Throws<Exception>(() => UsageReport.GetInstance());
             File.Delete(Reporting.ReportFile);
 
-            UsageReport.CreateInstance("File Sanitizer", "1.2.3");
+            UsageReport.CreateInstance("Shredder", "1.2.3");
             UsageReport.GetInstance().AddNavigationPath(UsageReport.NavigationPath.MainPageOpened);
             UsageReport.GetInstance().AddNavigationPath(UsageReport.NavigationPath.HelpRequested);
             UsageReport.DisposeInstance();
 
             Assert.Throws<Exception>(() => UsageReport.GetInstance());
             string[] report = File.ReadAllLines(Reporting.ReportFile);
-            Assert.Equal(new[] { "ReportUsage", "a 0 File Sanitizer", "a 1 1.2.3", "a 2 1", "a 3 20", "b 0 1", "b 1 90" }, report.Take(7));
+            Assert.Equal(new[] { "ReportUsage", "a 0 Shredder", "a 1 1.2.3", "a 2 1", "a 3 20", "b 0 1", "b 1 90" }, report.Take(7));
             Assert.Matches(@"^a 4 00\.00\.00\.\d\d$", report[7]);
             Assert.Equal("a 5 0", report[8]);
             Assert.Equal(9, report.Length);

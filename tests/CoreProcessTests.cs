@@ -55,7 +55,7 @@ namespace Shredder.Tests
             status.ApplyCommand.Execute(null);
 
             Assert.Equal(PluginStatusType.EnrollmentRequired, status.Type);
-            Assert.Equal("File Sanitizer is enabled.", status.Description);
+            Assert.Equal("Shredder is enabled.", status.Description);
             Assert.Equal("12 " + 0xBABE18 + " (none)", File.ReadAllLines(m_log)[0]);
         }
 

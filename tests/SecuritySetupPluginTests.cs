@@ -13,7 +13,7 @@ namespace Shredder.Tests
             Plugin plugin = new Plugin();
 
             Assert.Equal(new Guid("5668C32C-F936-48EB-85B8-3A269953C7DB"), plugin.Id);
-            Assert.Equal("File Sanitizer", plugin.DisplayName);
+            Assert.Equal("Shredder", plugin.DisplayName);
             IPluginStatus status = plugin.Status;
             Assert.Same(status, plugin.Status);
             Assert.Equal("ApplyCommand Error", status.Description);
