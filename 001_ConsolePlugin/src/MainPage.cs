@@ -28,8 +28,10 @@ namespace ConsolePlugin
             this._description = Properties.Resources.MainPage_Description;
             this._tooltip = Properties.Resources.MainPage_Tooltip;
 
+            string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+
             // Create usage report
-            UsageReport.CreateInstance("File Sanitizer", Assembly.GetExecutingAssembly().GetName().Version.ToString());
+            UsageReport.CreateInstance("File Sanitizer", version);
 
             // Set exit handler to dispose the usage report
             System.Windows.Application.Current.Exit += new System.Windows.ExitEventHandler(Current_Exit);
@@ -37,7 +39,7 @@ namespace ConsolePlugin
             this._pageInformation = new PageInformation()
             {
                 LearnMore = new HelpCommand(),
-                Version = Assembly.GetExecutingAssembly().GetName().Version.ToString()
+                Version = version
             };
 
             // Create main page UI
