@@ -30,11 +30,7 @@ namespace ConsolePlugin
 
             string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-            // Create usage report
-            UsageReport.CreateInstance("File Sanitizer", version);
-
-            // Set exit handler to dispose the usage report
-            System.Windows.Application.Current.Exit += new System.Windows.ExitEventHandler(Current_Exit);
+            CreateUsageReport(version);
 
             this._pageInformation = new PageInformation()
             {
@@ -44,15 +40,6 @@ namespace ConsolePlugin
 
             // Create main page UI
             m_mainPageUI = new MainPageUI();
-        }
-
-        /// <summary>
-        /// This disposes the usage report created in the constructor when the WPF application
-        /// exits.
-        /// </summary>
-        private void Current_Exit(object sender, System.Windows.ExitEventArgs e)
-        {
-            UsageReport.DisposeInstance();
         }
 
         /// <summary>
