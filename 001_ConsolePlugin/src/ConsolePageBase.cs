@@ -147,25 +147,6 @@ namespace ConsolePlugin
             }
         }
 
-        /// <summary>
-        /// Creates the usage report and sets an exit handler that disposes it when the WPF
-        /// application exits.
-        /// </summary>
-        protected void CreateUsageReport(string version)
-        {
-            UsageReport.CreateInstance("File Sanitizer", version);
-            System.Windows.Application.Current.Exit += new System.Windows.ExitEventHandler(Current_Exit);
-        }
-
-        /// <summary>
-        /// This disposes the usage report created by CreateUsageReport when the WPF application
-        /// exits.
-        /// </summary>
-        private void Current_Exit(object sender, System.Windows.ExitEventArgs e)
-        {
-            UsageReport.DisposeInstance();
-        }
-
         protected virtual ImageSource GetIcon()
         {
             return null;

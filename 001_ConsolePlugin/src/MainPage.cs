@@ -30,7 +30,11 @@ namespace ConsolePlugin
 
             string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 
-            CreateUsageReport(version);
+            // Create usage report
+            UsageReport.CreateInstance("File Sanitizer", version);
+
+            // Set exit handler to dispose the usage report
+            System.Windows.Application.Current.Exit += new System.Windows.ExitEventHandler(Current_Exit);
 
             this._pageInformation = new PageInformation()
             {
@@ -40,6 +44,15 @@ namespace ConsolePlugin
 
             // Create main page UI
             m_mainPageUI = new MainPageUI();
+        }
+
+        /// <summary>
+        /// This disposes the usage report created in the constructor when the WPF application
+        /// exits.
+        /// </summary>
+        private void Current_Exit(object sender, System.Windows.ExitEventArgs e)
+        {
+            UsageReport.DisposeInstance();
         }
 
         /// <summary>

@@ -48,10 +48,23 @@ namespace ConsolePlugin
             this._description = Properties.Resources.Settings_Description;
             this._tooltip = Properties.Resources.Settings_Description;
 
-            CreateUsageReport(Assembly.GetExecutingAssembly().GetName().Version.ToString());
+            // Create usage report
+            UsageReport.CreateInstance("File Sanitizer", Assembly.GetExecutingAssembly().GetName().Version.ToString());
+
+            // Set exit handler to dispose the usage report
+            System.Windows.Application.Current.Exit += new System.Windows.ExitEventHandler(Current_Exit);
 
             // Create settings page UI
             m_settingsPageUI = new SettingsPageUI();
+        }
+
+        /// <summary>
+        /// This disposes the usage report created in the constructor when the WPF application
+        /// exits.
+        /// </summary>
+        private void Current_Exit(object sender, System.Windows.ExitEventArgs e)
+        {
+            UsageReport.DisposeInstance();
         }
 
         /// <summary>
