@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using ConsolePlugin;
 using HP.SupportFramework.HPSFReporting;
 using Microsoft.Win32;
@@ -120,6 +121,11 @@ namespace Shredder.Tests
             Assert.Equal("E:", settings.ExternalDrives);
             Assert.Equal("C:|D:", settings.MagneticDrives);
             Assert.Equal("F:", settings.SSDDrives);
+
+            // With the root key absent, finalizing an instance (as the runtime does) must not throw.
+            Registry.LocalMachine.DeleteSubKeyTree(SettingsConstants.ConfigurationKey);
+            typeof(ConfigurationSettings).GetMethod("Finalize", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new ConfigurationSettings(), null);
         }
 
         [Fact]

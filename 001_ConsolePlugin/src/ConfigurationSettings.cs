@@ -17,7 +17,8 @@ namespace ConsolePlugin
         }
         ~ConfigurationSettings()
         {
-            m_mainKey.Close();
+            if (m_mainKey != null)
+                m_mainKey.Close();
         }
 
         public string InstallLocation
