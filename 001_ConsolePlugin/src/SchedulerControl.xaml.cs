@@ -48,12 +48,19 @@ namespace ConsolePlugin
             if (timeDescr != null)
             {
                 timeDescr.AddValueChanged(TimePicker, TimePicker_SelectionChanged);
+                // The descriptor holds the handler strongly, so it is detached while the control is
+                // unloaded, which lets a removed control be collected, and attached again on load.
+                Unloaded += delegate { timeDescr.RemoveValueChanged(TimePicker, TimePicker_SelectionChanged); };
+                Loaded += delegate
+                {
+                    timeDescr.RemoveValueChanged(TimePicker, TimePicker_SelectionChanged);
+                    timeDescr.AddValueChanged(TimePicker, TimePicker_SelectionChanged);
+                };
             }
         }
 
         /// <summary>
-        /// The descriptor keeps a strong reference to the handler, so it is detached when this
-        /// control is finalized.
+        /// Detaches the handler at finalization too; Unloaded has already detached it by then.
         /// </summary>
         ~SchedulerControl()
         {
