@@ -17,8 +17,9 @@ namespace ConsolePlugin
                 // Each call builds a new usage report named for this assembly's version, so the
                 // help request below is logged against it.
                 UsageReport.CreateInstance("File Sanitizer", Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                // The report is disposed only when the application exits. Every call adds another
-                // exit handler.
+                // The report is disposed only when the application exits. The handler is removed
+                // before it is added, so repeated calls keep one exit handler.
+                Application.Current.Exit -= new ExitEventHandler(Current_Exit);
                 Application.Current.Exit += new ExitEventHandler(Current_Exit);
                 UsageReport.GetInstance().AddNavigationPath(UsageReport.NavigationPath.HelpRequested);
 
@@ -39,7 +40,7 @@ namespace ConsolePlugin
         /// <summary>
         /// Releases the usage report created in Execute when the host application shuts down.
         /// </summary>
-        private void Current_Exit(object sender, ExitEventArgs e)
+        private static void Current_Exit(object sender, ExitEventArgs e)
         {
             UsageReport.DisposeInstance();
         }
