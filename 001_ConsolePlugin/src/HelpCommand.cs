@@ -29,11 +29,12 @@ namespace ConsolePlugin
                 HelpFilePath += @"\Help\" + Resources.HelpFile;
 
                 // The shell opens the file with its registered viewer. Any failure here or above
-                // is swallowed, so nothing opens and no error is shown.
+                // is shown to the user.
                 Process.Start(HelpFilePath);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, Resources.ProductName, MessageBoxButton.OK, MessageBoxImage.Exclamation);
             }
         }
 
