@@ -27,7 +27,7 @@ namespace ConsolePlugin
         private const Int32 MSG_FFBHO_OP = 0x00BABE05;  // FF BHO installer opts - eg. plugin to kshredder/mule
 
         // Process names for kshredder core (Kshredder.exe reload Mule.exe aka CoreShredder)
-        private const string CORESHREDDER_PROCCESS_NAME = "CORESHREDDER"; 
+        private const string CORESHREDDER_PROCESS_NAME = "CORESHREDDER"; 
 
         private const string INSTALL_FF_CMD = "InstallFFBho";
         private const string UNINSTALL_FF_CMD = "RemoveFFBho";
@@ -38,7 +38,7 @@ namespace ConsolePlugin
         {
             // The core window is found by its title alone; a missing window makes every command
             // return false without sending anything.
-            IntPtr winHandle = NativeMethods.FindWindow(null, CORESHREDDER_PROCCESS_NAME);
+            IntPtr winHandle = NativeMethods.FindWindow(null, CORESHREDDER_PROCESS_NAME);
             if (winHandle == IntPtr.Zero)
                 return false;
 
@@ -46,7 +46,7 @@ namespace ConsolePlugin
             // text buffer holds the argument, or null when there is none.
             NativeMethods.SendMessage(winHandle, (uint)WM_SETTEXT, (IntPtr)messageId, message);
             // send something after to tell it we're done
-            StringBuilder message2 = new StringBuilder(CORESHREDDER_PROCCESS_NAME);
+            StringBuilder message2 = new StringBuilder(CORESHREDDER_PROCESS_NAME);
             // A second WM_SETTEXT with wParam zero and the window title as text marks the end of
             // the command; the core relies on this pair, so the order must stay.
             NativeMethods.SendMessage(winHandle, (uint)WM_SETTEXT, IntPtr.Zero, message2);

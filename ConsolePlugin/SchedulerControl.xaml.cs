@@ -305,7 +305,7 @@ namespace ConsolePlugin
         {
             RaiseSchedulerUpdatedEvent();
         }
-        private void OrdinalBox_SelctionChanged(object sender, RoutedEventArgs e)
+        private void OrdinalBox_SelectionChanged(object sender, RoutedEventArgs e)
         {
             RaiseSchedulerUpdatedEvent();
         }

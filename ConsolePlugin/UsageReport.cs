@@ -101,7 +101,7 @@ namespace ConsolePlugin
         }
 
         //Max allowed to save the navigation path
-        private const int NavigationPathIndexLimite = 99;
+        private const int NavigationPathIndexLimit = 99;
 
         //SingleInstance of this class
         private static UsageReport singleInstance = null;
@@ -253,7 +253,7 @@ namespace ConsolePlugin
        public void AddNavigationPath(NavigationPath navigationPath)
         {
             //Do not record navigation path more than limite
-            if (curNavigationPathIndex >= NavigationPathIndexLimite)
+            if (curNavigationPathIndex >= NavigationPathIndexLimit)
                 return;
 
             // Navigation steps are "b" properties whose index is their position in sequence,
