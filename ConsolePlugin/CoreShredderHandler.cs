@@ -44,12 +44,12 @@ namespace ConsolePlugin
 
             // The command id rides in wParam of WM_SETTEXT instead of a custom message, and the
             // text buffer holds the argument, or null when there is none.
-            NativeMethods.SendMessage(winHandle, (uint)WM_SETTEXT, (IntPtr)messageId, message);
+            NativeMethods.SendMessage(winHandle, WM_SETTEXT, (IntPtr)messageId, message);
             // send something after to tell it we're done
             StringBuilder message2 = new StringBuilder(CORESHREDDER_PROCESS_NAME);
             // A second WM_SETTEXT with wParam zero and the window title as text marks the end of
             // the command; the core relies on this pair, so the order must stay.
-            NativeMethods.SendMessage(winHandle, (uint)WM_SETTEXT, IntPtr.Zero, message2);
+            NativeMethods.SendMessage(winHandle, WM_SETTEXT, IntPtr.Zero, message2);
             
             // True only means the window was found; SendMessage results are not checked, so it
             // does not confirm the core acted on the command.

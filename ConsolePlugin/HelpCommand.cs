@@ -25,7 +25,7 @@ namespace ConsolePlugin
 
                 // The help file is resolved next to this plugin's assembly, not the working
                 // directory, so it opens whatever the host's current folder is.
-                string HelpFilePath = Path.GetDirectoryName(Assembly.GetAssembly(typeof(HelpCommand)).Location.ToString());
+                string HelpFilePath = Path.GetDirectoryName(Assembly.GetAssembly(typeof(HelpCommand)).Location);
                 HelpFilePath += @"\Help\" + Resources.HelpFile;
 
                 // The shell opens the file with its registered viewer. Any failure here or above

@@ -30,7 +30,7 @@ namespace ConsolePlugin
                 // element on the page.
                 this.Language = XmlLanguage.GetLanguage(lang);
                 //change font family for CH
-                if (lang.ToLower().ToString().StartsWith("zh"))
+                if (lang.ToLower().StartsWith("zh"))
                 {
                     // Only the three section labels get the Chinese font list; checkbox and button
                     // text keep the inherited family.

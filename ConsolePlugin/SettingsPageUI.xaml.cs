@@ -428,10 +428,9 @@ namespace ConsolePlugin
             if (result == System.Windows.Forms.DialogResult.OK)
             {
                 Boolean onTheOtherList = false;
-                Boolean exist = false;
                 // A folder already on the shred list is ignored without a message; only a folder
                 // on the never-shred list gives a warning.
-                exist = EntryExisted(dialog.SelectedPath, ShredListPanel, ref onTheOtherList);
+                Boolean exist = EntryExisted(dialog.SelectedPath, ShredListPanel, ref onTheOtherList);
                 if (!exist)
                 {
                     AddListEntry(dialog.SelectedPath, ShredListPanel);
@@ -462,9 +461,8 @@ namespace ConsolePlugin
             if (result == System.Windows.Forms.DialogResult.OK)
             {
                 Boolean onTheOtherList = false;
-                Boolean exist = false;
 
-                exist = EntryExisted(dialog.SelectedPath, NeverShredListPanel, ref onTheOtherList);
+                Boolean exist = EntryExisted(dialog.SelectedPath, NeverShredListPanel, ref onTheOtherList);
                 if (!exist)
                 {
                     AddListEntry(dialog.SelectedPath, NeverShredListPanel);

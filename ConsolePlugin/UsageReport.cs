@@ -140,7 +140,7 @@ namespace ConsolePlugin
             appData = new HP.SupportFramework.HPSFReporting.ApplicationData();
 
             AddProperty(type:"a", index:(int)AAttributeIndex.Name, value:appName);
-            AddProperty(type: "a", index: (int)AAttributeIndex.Version, value: version); ;
+            AddProperty(type: "a", index: (int)AAttributeIndex.Version, value: version);
             AddProperty(type: "a", index: (int)AAttributeIndex.Type, value:((int)appType).ToString());
             AddProperty(type: "a", index: (int)AAttributeIndex.LaunchPoint, value: ((int)launchPoint).ToString());
         }

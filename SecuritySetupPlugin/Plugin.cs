@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using DigitalPersona.Application.SDK.Plugin.SecuritySetup;
 using DigitalPersona.Application.SDK.Site.SecuritySetup;
 using SecuritySetupPlugin.Model;
@@ -58,11 +57,7 @@ namespace SecuritySetupPlugin
                     // Each read builds a new page and view model, but all of them share the one
                     // model cached in PluginModel, so busy and authenticated state carry over
                     // between reads.
-                    List<IPage> pages =
-                     new List<IPage>() { 
-                        new PluginPage(PluginModel)                       
-                     };
-                    return pages.ToArray();
+                    return new IPage[] { new PluginPage(PluginModel) };
             }
         }
 

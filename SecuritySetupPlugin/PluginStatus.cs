@@ -60,8 +60,7 @@ namespace SecuritySetupPlugin
                     {
                         try
                         {
-                            CoreShredderHandler handler;
-                            handler = new CoreShredderHandler();
+                            CoreShredderHandler handler = new CoreShredderHandler();
 
                             // A false return is turned into an exception so that the catch below
                             // handles it. On success the status becomes EnrollmentRequired with

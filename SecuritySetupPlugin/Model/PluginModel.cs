@@ -121,8 +121,6 @@ namespace SecuritySetupPlugin.Model
         /// <param name="failedAction">The action to execute if authentication fails.</param>
         public async void Authenticate(string password, Action succeededAction, Action<Exception> failedAction) {
 
-            // Local copy read by the background lambda.
-            var thisPassword = password;
             try
             {
                 IsBusy = true;
@@ -138,11 +136,11 @@ namespace SecuritySetupPlugin.Model
                             // An empty password gets its own message. A null password throws
                             // NullReferenceException here instead, which still reaches
                             // failedAction as a COMException.
-                            if (thisPassword.Length == 0)
+                            if (password.Length == 0)
                             {
                                 throw new Exception("Password cannot be empty!!!");
                             }
-                            if (thisPassword != "aaaaaa"){
+                            if (password != "aaaaaa"){
 
                                 throw new UnauthorizedAccessException();
                             }
