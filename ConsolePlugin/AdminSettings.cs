@@ -17,7 +17,7 @@ namespace ConsolePlugin
         {
             // CreateSubKey opens the key if it exists and creates it otherwise, so a first run
             // starts from the defaults below.
-            m_mainKey = Registry.LocalMachine.CreateSubKey(@"Software\MellaDor\File Sanitizer\Settings");
+            m_mainKey = Registry.LocalMachine.CreateSubKey(SettingsConstants.SettingsKey);
         }
         ~AdminSettings()
         {
@@ -28,23 +28,23 @@ namespace ConsolePlugin
         {
             // SetValue stores a bool as its string form, "True" or "False", so Boolean.Parse reads
             // back what the setter wrote; a missing value means true.
-            get { return Boolean.Parse((string)m_mainKey.GetValue("ShredRecycle", Boolean.TrueString)); }
-            set { m_mainKey.SetValue("ShredRecycle", value); }
+            get { return Boolean.Parse((string)m_mainKey.GetValue(SettingsConstants.RecycleBin, Boolean.TrueString)); }
+            set { m_mainKey.SetValue(SettingsConstants.RecycleBin, value); }
         }
         public bool ShredTempFiles
         {
-            get { return Boolean.Parse((string)m_mainKey.GetValue("ShredTempFiles", Boolean.TrueString)); }
-            set { m_mainKey.SetValue("ShredTempFiles", value); }
+            get { return Boolean.Parse((string)m_mainKey.GetValue(SettingsConstants.TempSysFiles, Boolean.TrueString)); }
+            set { m_mainKey.SetValue(SettingsConstants.TempSysFiles, value); }
         }
         public bool ShredTempIntFiles
         {
-            get { return Boolean.Parse((string)m_mainKey.GetValue("ShredTempIntFiles", Boolean.TrueString)); }
-            set { m_mainKey.SetValue("ShredTempIntFiles", value); }
+            get { return Boolean.Parse((string)m_mainKey.GetValue(SettingsConstants.TempIntFiles, Boolean.TrueString)); }
+            set { m_mainKey.SetValue(SettingsConstants.TempIntFiles, value); }
         }
         public bool ShredCookies
         {
-            get { return Boolean.Parse((string)m_mainKey.GetValue("ShredCookies", Boolean.TrueString)); }
-            set { m_mainKey.SetValue("ShredCookies", value); }
+            get { return Boolean.Parse((string)m_mainKey.GetValue(SettingsConstants.Cookies, Boolean.TrueString)); }
+            set { m_mainKey.SetValue(SettingsConstants.Cookies, value); }
         }
 
         /// <summary>
@@ -56,8 +56,8 @@ namespace ConsolePlugin
             // never refers to the deleted key.
             m_mainKey.Close();
             // DeleteSubKey fails if the key has subkeys of its own.
-            Registry.LocalMachine.DeleteSubKey(@"Software\MellaDor\File Sanitizer\Settings");
-            m_mainKey = Registry.LocalMachine.CreateSubKey(@"Software\MellaDor\File Sanitizer\Settings");
+            Registry.LocalMachine.DeleteSubKey(SettingsConstants.SettingsKey);
+            m_mainKey = Registry.LocalMachine.CreateSubKey(SettingsConstants.SettingsKey);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace ConsolePlugin
         {
             get
             {
-                string s = (string)m_mainKey.GetValue("ShredList", String.Empty);
+                string s = (string)m_mainKey.GetValue(SettingsConstants.ShredList, String.Empty);
                 string[] retn = s.Split(new string[1] { "|" }, StringSplitOptions.RemoveEmptyEntries);
                 return new List<string>(retn);                
             }
@@ -77,7 +77,7 @@ namespace ConsolePlugin
             {
                 // A path that itself holds "|" would be split into two entries on the next read.
                 string value_list_string = string.Join("|", value);
-                m_mainKey.SetValue("ShredList", value_list_string);
+                m_mainKey.SetValue(SettingsConstants.ShredList, value_list_string);
             }
         }
 
@@ -85,7 +85,7 @@ namespace ConsolePlugin
         {
             get
             {
-                string s = (string)m_mainKey.GetValue("NeverShredList", String.Empty);
+                string s = (string)m_mainKey.GetValue(SettingsConstants.NeverShredList, String.Empty);
                 string[] retn = s.Split(new string[1] { "|" }, StringSplitOptions.RemoveEmptyEntries);
                 return new List<string>(retn);
             }
@@ -93,7 +93,7 @@ namespace ConsolePlugin
             set
             {
                 string value_list_string = string.Join("|", value);
-                m_mainKey.SetValue("NeverShredList", value_list_string);
+                m_mainKey.SetValue(SettingsConstants.NeverShredList, value_list_string);
             }
         }
 

@@ -12,7 +12,7 @@ namespace ConsolePlugin
         public ConfigurationSettings()
         {
             // OpenSubKey returns null when the key is absent, and every getter below then throws.
-            m_mainKey = Registry.LocalMachine.OpenSubKey(@"Software\MellaDor\File Sanitizer");
+            m_mainKey = Registry.LocalMachine.OpenSubKey(SettingsConstants.ConfigurationKey);
             
         }
         ~ConfigurationSettings()
@@ -24,19 +24,19 @@ namespace ConsolePlugin
         public string InstallLocation
         {
             // Each getter returns an empty string when the value is missing.
-            get { return (string)m_mainKey.GetValue("InstallLocation", string.Empty); }
+            get { return (string)m_mainKey.GetValue(SettingsConstants.InstallLocation, string.Empty); }
         }
         public string ExternalDrives
         {
-            get { return (string)m_mainKey.GetValue("External", string.Empty); }
+            get { return (string)m_mainKey.GetValue(SettingsConstants.External, string.Empty); }
         }
         public string MagneticDrives
         {
-            get { return (string)m_mainKey.GetValue("Magnetic", string.Empty); }
+            get { return (string)m_mainKey.GetValue(SettingsConstants.Magnetic, string.Empty); }
         }
         public string SSDDrives
         {
-            get { return (string)m_mainKey.GetValue("SSD", string.Empty); }
+            get { return (string)m_mainKey.GetValue(SettingsConstants.SSD, string.Empty); }
         }
 
     }
