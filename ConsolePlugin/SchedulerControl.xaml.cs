@@ -171,7 +171,7 @@ namespace ConsolePlugin
             }
         }
         /// <summary>
-        /// Returns the same strings as the TriggerType_ constants. Never is the fallback when no
+        /// Returns one of the TriggerType_ constants. Never is the fallback when no
         /// button is checked.
         /// </summary>
         public string ScheduleType
@@ -180,44 +180,44 @@ namespace ConsolePlugin
             {
                 if (NeverRadioBtn.IsChecked.Value)
                 {
-                    return "Never";
+                    return SettingsConstants.TriggerType_Never;
                 }
                 if (OnceRadioBtn.IsChecked.Value)
                 {
-                    return "Once";
+                    return SettingsConstants.TriggerType_Once;
                 }
                 if (DailyRadioBtn.IsChecked.Value)
                 {
-                    return "Daily";
+                    return SettingsConstants.TriggerType_Daily;
                 }
                 if (WeeklyRadioBtn.IsChecked.Value)
                 {
-                    return "Weekly";
+                    return SettingsConstants.TriggerType_Weekly;
                 }
                 if (MonthlyRadioBtn.IsChecked.Value)
                 {
-                    return "Monthly";
+                    return SettingsConstants.TriggerType_Monthly;
                 }
-                return "Never";
+                return SettingsConstants.TriggerType_Never;
             }
             // An unknown string leaves the current button checked.
             set
             {
                 switch (value)
                 {
-                    case "Never":
+                    case SettingsConstants.TriggerType_Never:
                         NeverRadioBtn.IsChecked = true;
                         break;
-                    case "Once":
+                    case SettingsConstants.TriggerType_Once:
                         OnceRadioBtn.IsChecked = true;
                         break;
-                    case "Daily":
+                    case SettingsConstants.TriggerType_Daily:
                         DailyRadioBtn.IsChecked = true;
                         break;
-                    case "Weekly":
+                    case SettingsConstants.TriggerType_Weekly:
                         WeeklyRadioBtn.IsChecked = true;
                         break;
-                    case "Monthly":
+                    case SettingsConstants.TriggerType_Monthly:
                         MonthlyRadioBtn.IsChecked = true;
                         break;
                 }

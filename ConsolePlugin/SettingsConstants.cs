@@ -60,7 +60,7 @@ namespace ConsolePlugin
         public const string DesktopIconUUID = @"{92644C80-C318-408A-9EDA-1B0C245D73A5}";
 
         /// <summary>
-        /// These must match the strings SchedulerControl.ScheduleType returns and accepts.
+        /// The strings that SchedulerControl.ScheduleType returns and accepts.
         /// </summary>
         public const string TriggerType_Never = "Never";
         public const string TriggerType_Once = "Once";

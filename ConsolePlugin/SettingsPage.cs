@@ -97,8 +97,8 @@ namespace ConsolePlugin
             m_settings = new AdminSettings();
             // New settings objects are created each time the page is built, so the UI always
             // starts from the currently stored values.
-            m_shredSettings = new Scheduler("Shred");
-            m_bleachSettings = new Scheduler("Bleach");
+            m_shredSettings = new Scheduler(SettingsConstants.ShredSchedulerSubKey);
+            m_bleachSettings = new Scheduler(SettingsConstants.BleachSchedulerSubKey);
 
             m_settingsPageUI.RecycleBin = m_settings.ShredRecycle;
             m_settingsPageUI.TempSysFiles = m_settings.ShredTempFiles;
@@ -123,7 +123,7 @@ namespace ConsolePlugin
             // For schedules other than "Once" the date picker shows yesterday instead of the
             // stored one-time date. The stored OnceDay/OnceMonth/OnceYear are left untouched,
             // because ShredScheduleEvent writes them only when the trigger is "Once".
-            if (m_shredSettings.TriggerType != "Once")
+            if (m_shredSettings.TriggerType != SettingsConstants.TriggerType_Once)
             {
                 // Decrement the date so this option doesn't show as 'grayed out'
                 m_settingsPageUI.ShredDate = DateTime.Today.AddDays(-1);
@@ -138,7 +138,7 @@ namespace ConsolePlugin
             m_settingsPageUI.BleachMonthlyWeekNumber = m_bleachSettings.MonthlyWeekNumber;
             // This follows the same rule as the shred schedule: a non-"Once" bleach schedule shows
             // yesterday in its date picker, and the stored one-time date is kept.
-            if (m_bleachSettings.TriggerType != "Once")
+            if (m_bleachSettings.TriggerType != SettingsConstants.TriggerType_Once)
             {
                 // Decrement the date so this option doesn't show as 'grayed out'
                 m_settingsPageUI.BleachDate = DateTime.Today.AddDays(-1);
@@ -158,11 +158,11 @@ namespace ConsolePlugin
             {
                 // "Never" keeps the previous date and time, so they come back if another trigger
                 // type is chosen later.
-                case "Never":
+                case SettingsConstants.TriggerType_Never:
                     // No updates
                     break;
 
-                case "Once":
+                case SettingsConstants.TriggerType_Once:
                     // The date and time come from separate pickers. Only the date part of
                     // ShredDate and the time part of ShredTime are used.
                     m_shredSettings.OnceDay = m_settingsPageUI.ShredDate.Day;
@@ -172,12 +172,12 @@ namespace ConsolePlugin
                     m_shredSettings.CommonMinute = m_settingsPageUI.ShredTime.Minute;
                     break;
 
-                case "Daily":
+                case SettingsConstants.TriggerType_Daily:
                     m_shredSettings.CommonHour = m_settingsPageUI.ShredTime.Hour;
                     m_shredSettings.CommonMinute = m_settingsPageUI.ShredTime.Minute;
                     break;
 
-                case "Weekly":
+                case SettingsConstants.TriggerType_Weekly:
                     m_shredSettings.WeeklyDayOfWeek = m_settingsPageUI.ShredWeeklyDayOfWeek;
                     m_shredSettings.CommonHour = m_settingsPageUI.ShredTime.Hour;
                     m_shredSettings.CommonMinute = m_settingsPageUI.ShredTime.Minute;
@@ -185,7 +185,7 @@ namespace ConsolePlugin
 
                 // A monthly run is identified by a day of the week plus a week number, as in the
                 // second Tuesday of each month.
-                case "Monthly":
+                case SettingsConstants.TriggerType_Monthly:
                     m_shredSettings.WeeklyDayOfWeek = m_settingsPageUI.ShredWeeklyDayOfWeek;
                     m_shredSettings.MonthlyWeekNumber = m_settingsPageUI.ShredMonthlyWeekNumber;
                     m_shredSettings.CommonHour = m_settingsPageUI.ShredTime.Hour;
@@ -212,11 +212,11 @@ namespace ConsolePlugin
             m_bleachSettings.TriggerType = m_settingsPageUI.BleachTriggerType;
             switch (m_settingsPageUI.BleachTriggerType)
             {
-                case "Never":
+                case SettingsConstants.TriggerType_Never:
                     // No updates
                     break;
 
-                case "Once":
+                case SettingsConstants.TriggerType_Once:
                     m_bleachSettings.OnceDay = m_settingsPageUI.BleachDate.Day;
                     m_bleachSettings.OnceMonth = m_settingsPageUI.BleachDate.Month;
                     m_bleachSettings.OnceYear = m_settingsPageUI.BleachDate.Year;
@@ -224,18 +224,18 @@ namespace ConsolePlugin
                     m_bleachSettings.CommonMinute = m_settingsPageUI.BleachTime.Minute;
                     break;
 
-                case "Daily":
+                case SettingsConstants.TriggerType_Daily:
                     m_bleachSettings.CommonHour = m_settingsPageUI.BleachTime.Hour;
                     m_bleachSettings.CommonMinute = m_settingsPageUI.BleachTime.Minute;
                     break;
 
-                case "Weekly":
+                case SettingsConstants.TriggerType_Weekly:
                     m_bleachSettings.WeeklyDayOfWeek = m_settingsPageUI.BleachWeeklyDayOfWeek;
                     m_bleachSettings.CommonHour = m_settingsPageUI.BleachTime.Hour;
                     m_bleachSettings.CommonMinute = m_settingsPageUI.BleachTime.Minute;
                     break;
 
-                case "Monthly":
+                case SettingsConstants.TriggerType_Monthly:
                     m_bleachSettings.WeeklyDayOfWeek = m_settingsPageUI.BleachWeeklyDayOfWeek;
                     m_bleachSettings.MonthlyWeekNumber = m_settingsPageUI.BleachMonthlyWeekNumber;
                     m_bleachSettings.CommonHour = m_settingsPageUI.BleachTime.Hour;
