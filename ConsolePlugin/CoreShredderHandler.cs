@@ -46,10 +46,10 @@ namespace ConsolePlugin
             // text buffer holds the argument, or null when there is none.
             NativeMethods.SendMessage(winHandle, WM_SETTEXT, (IntPtr)messageId, message);
             // send something after to tell it we're done
-            StringBuilder message2 = new StringBuilder(CORESHREDDER_PROCESS_NAME);
+            StringBuilder endMessage = new StringBuilder(CORESHREDDER_PROCESS_NAME);
             // A second WM_SETTEXT with wParam zero and the window title as text marks the end of
             // the command; the core relies on this pair, so the order must stay.
-            NativeMethods.SendMessage(winHandle, WM_SETTEXT, IntPtr.Zero, message2);
+            NativeMethods.SendMessage(winHandle, WM_SETTEXT, IntPtr.Zero, endMessage);
             
             // True only means the window was found; SendMessage results are not checked, so it
             // does not confirm the core acted on the command.
